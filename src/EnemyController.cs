@@ -149,4 +149,8 @@ public class EnemyController : MonoBehaviour
 			Debug.Log("OnTriggerEnter2D in base");
 		}
 	}
+
+	public virtual void OnWristTriggerEnter2D(WristController wrist, Collider2D other)
+	{
+	}
 }

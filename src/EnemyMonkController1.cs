@@ -256,7 +256,7 @@ public class EnemyMonkController1 : EnemyController
 		}
 	}
 
-	public void OnWristTriggerEnter2D(WristController wrist, Collider2D other)
+	public override void OnWristTriggerEnter2D(WristController wrist, Collider2D other)
 	{
 	}
 }

@@ -87,7 +87,7 @@ public class EnemyOldSawManController1 : EnemyController
 		}
 	}
 
-	public void OnWristTriggerEnter2D(WristController wrist, Collider2D other)
+	public override void OnWristTriggerEnter2D(WristController wrist, Collider2D other)
 	{
 	}
 }

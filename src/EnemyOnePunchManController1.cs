@@ -125,7 +125,7 @@ public class EnemyOnePunchManController1 : EnemyController
 		}
 	}
 
-	public void OnWristTriggerEnter2D(WristController wrist, Collider2D other)
+	public override void OnWristTriggerEnter2D(WristController wrist, Collider2D other)
 	{
 	}
 }

@@ -97,7 +97,7 @@ public class EnemyVestManController1 : EnemyController
 		}
 	}
 
-	public void OnWristTriggerEnter2D(WristController wrist, Collider2D other)
+	public override void OnWristTriggerEnter2D(WristController wrist, Collider2D other)
 	{
 	}
 }

@@ -47,6 +47,11 @@ public class EnemyWitchController1 : EnemyController
 		Debug.Log("endPhase1");
 	}
 
+	public override void TriggerPlayDeadType()
+	{
+		GameManager.instance.PlayerController.PlayerPlayDeadType(this);
+	}
+
 	void SetupPhase1()
 	{
 		iTween.MoveTo(Wrist, iTween.Hash(
@@ -82,7 +87,7 @@ public class EnemyWitchController1 : EnemyController
 		}
 	}
 
-	public void OnWristTriggerEnter2D(WristController wrist, Collider2D other)
+	public override void OnWristTriggerEnter2D(WristController wrist, Collider2D other)
 	{
 	}
 }

@@ -42,7 +42,7 @@ public class GameManager : MonoBehaviour
 
 	private SpriteRenderer smallRectangle;
 	private bool isGameOver = false;
-	private List<int> listGuns;
+	private List<int> listGuns = new List<int>();
 	private int currentGun = 0;
 
 

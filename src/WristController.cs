@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class WristController : MonoBehaviour
 {
-	public EnemyController1 enemyController1;
+	public EnemyController enemyController1;
 	// Use this for initialization
 	void Start()
 	{
