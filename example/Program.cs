@@ -100,6 +100,9 @@ public static class Play
 						Frames(1);
 					}
 					Input.touches = new Touch[0];
+					// Lifting the finger releases that button (its PointerUp entry: GameManager.OnXButtonUp)
+					foreach (PointerDownTrigger t in UnityEngine.Object.FindObjectsOfType<PointerDownTrigger>())
+						if (PlayerController.isPointerOver((RectTransform)t.transform, p)) GameManager.instance.gameObject.SendMessage("On" + t.name + "Up");
 					break;
 				case "send":
 					GameObject go = Find(w[1]);
