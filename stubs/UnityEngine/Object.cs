@@ -129,7 +129,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return parent_; } set { SetParent(value); } }
 		public Transform root { get { return parent_ == null ? this : parent_.root; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public Transform Find(string name) { return children.FirstOrDefault(c => c.name == name); }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
