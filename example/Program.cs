@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
@@ -90,19 +91,17 @@ public static class Play
 					break;
 				case "touch":
 					Vector2 p = new Vector2(F(w[1]), F(w[2]));
+					// The event system: the touch presses the on-screen button under it, and lifting
+					// the finger releases it (its PointerUp entry: GameManager.OnXButtonUp)
+					PointerDownTrigger button = UnityEngine.Object.FindObjectsOfType<PointerDownTrigger>().FirstOrDefault(t => PlayerController.isPointerOver((RectTransform)t.transform, p));
 					for (int i = 0; i < int.Parse(w[3]); i++)
 					{
 						Input.touches = new[] { new Touch { position = p, phase = i == 0 ? TouchPhase.Began : TouchPhase.Stationary } };
-						// The event system: a new touch presses the on-screen button under it
-						if (i == 0)
-							foreach (PointerDownTrigger t in UnityEngine.Object.FindObjectsOfType<PointerDownTrigger>())
-								if (PlayerController.isPointerOver((RectTransform)t.transform, p)) t.OnPointerDown(new PointerEventData { position = p });
+						if (i == 0 && button) button.OnPointerDown(new PointerEventData { position = p });
 						Frames(1);
 					}
 					Input.touches = new Touch[0];
-					// Lifting the finger releases that button (its PointerUp entry: GameManager.OnXButtonUp)
-					foreach (PointerDownTrigger t in UnityEngine.Object.FindObjectsOfType<PointerDownTrigger>())
-						if (PlayerController.isPointerOver((RectTransform)t.transform, p)) GameManager.instance.gameObject.SendMessage("On" + t.name + "Up");
+					if (button) GameManager.instance.gameObject.SendMessage("On" + button.name + "Up");
 					break;
 				case "send":
 					GameObject go = Find(w[1]);

@@ -92,12 +92,13 @@ namespace UnityEngine
 			foreach (Rigidbody2D r in Host.objects.SelectMany(g => g.components).OfType<Rigidbody2D>().Where(Live).ToList())
 				r.Step(Time.fixedDeltaTime);
 			List<Collider2D> colliders = Host.objects.SelectMany(g => g.components).OfType<Collider2D>().Where(Live).ToList();
-			foreach (Collider2D c in colliders.Where(c => !c.isTrigger && c.body != null))
-				foreach (Collider2D ground in colliders.Where(g => !g.isTrigger && g.body == null))
-					if (c.body.velocity.y <= 0 && Overlap(c, ground) && c.bounds.center.y > ground.bounds.max.y)
+			Dictionary<Collider2D, Rigidbody2D> bodies = colliders.ToDictionary(c => c, c => c.body);
+			foreach (Collider2D c in colliders.Where(c => !c.isTrigger && bodies[c] != null))
+				foreach (Collider2D ground in colliders.Where(g => !g.isTrigger && bodies[g] == null))
+					if (bodies[c].velocity.y <= 0 && Overlap(c, ground) && c.bounds.center.y > ground.bounds.max.y)
 					{
-						c.body.transform.position += new Vector3(0, ground.bounds.max.y - c.bounds.min.y, 0);
-						c.body.velocity = new Vector2(c.body.velocity.x, 0);
+						bodies[c].transform.position += new Vector3(0, ground.bounds.max.y - c.bounds.min.y, 0);
+						bodies[c].velocity = new Vector2(bodies[c].velocity.x, 0);
 					}
 			contacts.RemoveWhere(p => !Live(p.Item1) || !Live(p.Item2) || !Overlap(p.Item1, p.Item2));
 			List<(Collider2D, Collider2D)> entered = new List<(Collider2D, Collider2D)>();
@@ -105,7 +106,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
 					Collider2D a = colliders[i], b = colliders[j];
-					Rigidbody2D ra = a.body, rb = b.body;
+					Rigidbody2D ra = bodies[a], rb = bodies[b];
 					if ((ra != null || rb != null) && ra != rb && Overlap(a, b) && contacts.Add((a, b)))
 						entered.Add((a, b));
 				}
