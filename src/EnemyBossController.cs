@@ -15,7 +15,12 @@ public class EnemyBossController : EnemyController
 	// Update is called once per frame
 	public override void Update()
 	{
-		base.Update();
+		// Like the monk, the boss leaves out the shared contact kill (its knives kill); the shared
+		// countdown and removal run once its health is gone.
+		if (healthPoint <= 0)
+		{
+			base.Update();
+		}
 		if (healthPoint > 0 && !GameManager.instance.PlayerController.IsDead() && !IsAttacking)
 		{
 			IsAttacking = true;

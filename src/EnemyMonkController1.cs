@@ -114,9 +114,9 @@ public class EnemyMonkController1 : EnemyController
 				// Each idle frame has a 3 in 10 chance to pick a new spot to roam to.
 				if (Random.Range(0, 10) < 3)
 				{
-					// Retries until the random point lies in the right half of the camera view;
-					// this loops as long as no offset within 5 units lands there.
-					while (true)
+					// Tries up to 10 random points for one in the right half of the camera view;
+					// when none lands there the monk keeps its spot and picks again later.
+					for (int tries = 0; tries < 10; tries++)
 					{
 						towardPosition = transform.position + new Vector3(Random.Range(-5f, 5f), Random.Range(-5f, 5f), 0);
 						Vector3 v1 = Camera.main.ViewportToWorldPoint(new Vector3(0, 0, 0));
@@ -125,9 +125,9 @@ public class EnemyMonkController1 : EnemyController
 						if (towardPosition.x < v3.x || towardPosition.y < v1.y ||
 							towardPosition.x > v2.x || towardPosition.y > v2.y)
 							continue;
+						movingPhase = "towarding";
 						break;
 					}
-					movingPhase = "towarding";
 				}
 			}
 			else if (movingPhase.Equals("towarding"))

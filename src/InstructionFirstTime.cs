@@ -22,7 +22,11 @@ public class InstructionFirstTime : MonoBehaviour
 			return;
 		}
 		instance = this;
-		StepHints[0].SetActive(true);
+		// The steps move on only through the on-screen buttons, so only mobile shows them.
+		if (GameManager.instance.IsMobilePlatform())
+		{
+			StepHints[0].SetActive(true);
+		}
 		ShootHint.SetActive(true);
 	}
 

@@ -1,5 +1,6 @@
 // One test for each job in shared/JOBS.md.
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -32,6 +33,7 @@ public class JobTests : GameTest
 	public void Job02_MoveWithKeys()
 	{
 		StartLevel();
+		Assert.DoesNotContain(Find("InstructionFirstTime").GetComponent<InstructionFirstTime>().StepHints, h => h.activeSelf);
 		float x = Player.transform.position.x;
 		Run("key RightArrow 25");
 		Assert.True(Player.transform.position.x > x + 1);
@@ -272,6 +274,11 @@ public class JobTests : GameTest
 			Assert.Equal(Player.transform.position.x, Find("FireBall(Clone)").transform.position.x, 1);
 			Assert.Equal(1, Count("Sound DragonDeathSound"));
 		}
+		// Anew, the player well right of the monk: no spot near it lies in view, and the game goes on
+		StartLevel();
+		WakeMonkAndBoss(true);
+		Player.transform.position = new Vector3(43, -0.5f, 0);
+		Assert.True(Task.Factory.StartNew(() => Run("frames 150"), TaskCreationOptions.LongRunning).Wait(10000), "the game hangs");
 	}
 
 	/// <summary>Put past the walkers, the player walks into the boss's reach and stands: a knife kills him.</summary>
@@ -286,8 +293,19 @@ public class JobTests : GameTest
 	[Fact]
 	public void Job09_BossKnives()
 	{
-		KnifeDeath();
+		// Woken, the boss throws its left knife; walking into the boss meanwhile does not kill
+		StartLevel();
+		Player.transform.position = new Vector3(20, -0.5f, 0);
+		Run("frames 150");
+		Until(() => Find("Boss"), 100, "key RightArrow 1");
 		EnemyBossController boss = Enemy<EnemyBossController>("Boss");
+		Until(() => boss.LeftKnife.transform.position.x < 30);
+		Player.transform.position = new Vector3(34, -0.5f, 0);
+		Until(() => Player.GetCollider2D().bounds.max.x > boss.GetComponent<Collider2D>().bounds.min.x + 0.5f, 100, "key RightArrow 1");
+		Assert.Null(boss.LeftKnife.transform.parent);
+		Assert.False(Player.IsDead());
+		KnifeDeath();
+		boss = Enemy<EnemyBossController>("Boss");
 		Assert.True(boss.IsAttacking);
 		Assert.Null(boss.LeftKnife.transform.parent);
 		Assert.Equal(0, Player.deadType);
