@@ -78,10 +78,10 @@ public static class Play
 					Frames(int.Parse(w[1]));
 					break;
 				case "key":
-					KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), w[1]);
-					Input.heldKeys.Add(key);
+					KeyCode[] keys = w[1].Split('+').Select(k => (KeyCode)Enum.Parse(typeof(KeyCode), k)).ToArray();
+					Input.heldKeys.UnionWith(keys);
 					Frames(int.Parse(w[2]));
-					Input.heldKeys.Remove(key);
+					Input.heldKeys.ExceptWith(keys);
 					break;
 				case "mouse":
 					Input.mousePosition = new Vector3(F(w[1]), F(w[2]), 0);

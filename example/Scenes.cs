@@ -42,8 +42,7 @@ public static class Scenes
 		GameObject circle = Obj("TouchCircle", go, 0, 0);
 		circle.AddComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
 		circle.AddComponent<TouchCircleController>();
-		GameObject sounds = Obj("Sounds", go, 0, 0);
-		sounds.AddComponent<SoundController>();
+		GameObject sounds = Sounds(go);
 		gm.EnemyDestroySound = Snd("EnemyDestroySound", sounds);
 		gm.SelectSound = Snd("SelectSound", sounds);
 		gm.PlayerRedPrefab = Player(new Color(1, 0, 0, 1));
@@ -164,10 +163,11 @@ public static class Scenes
 		pc.bloodEffect2 = Hidden(Obj("Blood2", body, 0, 0));
 		pc.bloodEffect3 = Hidden(Obj("Blood3", body, 0, 0));
 		pc.bloodEffect4 = Hidden(Obj("Blood4", body, 0, 0));
-		pc.deagleSound = Snd("DeagleSound", p);
-		pc.shotgunSound = Snd("ShotgunSound", p);
-		pc.hitSound = Snd("HitSound", p);
-		pc.dragonDeadthSound = Snd("DragonDeathSound", p);
+		GameObject sounds = Sounds(p);
+		pc.deagleSound = Snd("DeagleSound", sounds);
+		pc.shotgunSound = Snd("ShotgunSound", sounds);
+		pc.hitSound = Snd("HitSound", sounds);
+		pc.dragonDeadthSound = Snd("DragonDeathSound", sounds);
 		pc.mp5Sound = Snd("Mp5Sound", null);
 		Host.MakePrefab(pc.mp5Sound.gameObject);
 		// The shot circle: a trigger circle and, as child 0, the hole sprite with its box
@@ -177,6 +177,9 @@ public static class Scenes
 		shot.AddComponent<Rigidbody2D>().gravityScale = 0;
 		shot.AddComponent<ShotCircleController>();
 		GameObject hole = Obj("Hole", shot, 0, 0);
+		hole.layer = LayerMask.NameToLayer("Hole");
+		// The layer collision matrix: the hole box meets no enemy body part, only its BloodBox
+		Physics2D.IgnoreLayerCollision(hole.layer, LayerMask.NameToLayer("Body"));
 		hole.AddComponent<SpriteRenderer>();
 		Box(hole, 1, 1, true);
 		Host.MakePrefab(shot);
@@ -221,15 +224,16 @@ public static class Scenes
 		EnemyOldSawManController1 c = Enemy<EnemyOldSawManController1>("SawMan", x, -1, true);
 		c.WristCircle = Wrist(c, -0.8f, 0.3f);
 		c.LowerRightHandCircle = Obj("LowerRightHandCircle", c.gameObject, -0.6f, 0.3f);
-		c.cutHeadSound = Snd("CutHeadSound", c.gameObject);
+		c.cutHeadSound = Snd("CutHeadSound", Sounds(c.gameObject));
 		GameObject rig = Obj("Rig", c.gameObject, 0, 0);
 		EnemyOldSawManSubscript1 s = rig.AddComponent<EnemyOldSawManSubscript1>();
 		GameObject saw = Obj("Saw", rig, -0.8f, 0.3f);
 		saw.AddComponent<SawController>();
 		s.SawRenderer = saw.AddComponent<SpriteRenderer>();
-		s.sawSound1 = Snd("SawSound1", rig);
-		s.sawSound2 = Snd("SawSound2", rig);
-		s.cutSound = Snd("CutSound", rig);
+		GameObject sounds = Sounds(rig);
+		s.sawSound1 = Snd("SawSound1", sounds);
+		s.sawSound2 = Snd("SawSound2", sounds);
+		s.cutSound = Snd("CutSound", sounds);
 		s.blood = Hidden(Obj("SawBlood", rig, 0, 0));
 		return c.gameObject;
 	}
@@ -239,7 +243,7 @@ public static class Scenes
 		EnemyOnePunchManController1 c = Enemy<EnemyOnePunchManController1>("OnePunchMan", x, -1);
 		c.WristCircle = Wrist(c, -0.8f, 0.3f);
 		c.LowerRightHandCircle = Obj("LowerRightHandCircle", c.gameObject, -0.6f, 0.3f);
-		c.cutHeadSound = Snd("CutHeadSound", c.gameObject);
+		c.cutHeadSound = Snd("CutHeadSound", Sounds(c.gameObject));
 		GameObject rig = Obj("Rig", c.gameObject, 0, 0);
 		EnemyOnePunchSubscript1 s = rig.AddComponent<EnemyOnePunchSubscript1>();
 		s.HeartRenderer = Obj("Heart", rig, -0.6f, 0.3f).AddComponent<SpriteRenderer>();
@@ -252,7 +256,7 @@ public static class Scenes
 		EnemyVestManController1 c = Enemy<EnemyVestManController1>("VestMan", x, -1);
 		c.WristCircle = Wrist(c, -0.8f, 0.3f);
 		c.LowerRightHandCircle = Obj("LowerRightHandCircle", c.gameObject, -0.6f, 0.3f);
-		c.cutHeadSound = Snd("CutHeadSound", c.gameObject);
+		c.cutHeadSound = Snd("CutHeadSound", Sounds(c.gameObject));
 		Obj("Rig", c.gameObject, 0, 0).AddComponent<EnemyVestManSubscript1>();
 		return c.gameObject;
 	}
@@ -261,7 +265,7 @@ public static class Scenes
 	{
 		EnemyWitchController1 c = Enemy<EnemyWitchController1>("Witch", x, -1);
 		c.Wrist = Wrist(c, -0.8f, 0.8f);
-		c.cutHeadSound = Snd("CutHeadSound", c.gameObject);
+		c.cutHeadSound = Snd("CutHeadSound", Sounds(c.gameObject));
 		c.deadType = 1;
 		return c.gameObject;
 	}
@@ -272,7 +276,7 @@ public static class Scenes
 		EnemyMonkController1 c = Enemy<EnemyMonkController1>("Monk", x, 0);
 		c.LowerRightHandCircle = Obj("LowerRightHandCircle", c.gameObject, -0.6f, 0.3f);
 		c.auraEffect = Obj("Aura", c.gameObject, 0, 0);
-		c.cutHeadSound = Snd("CutHeadSound", c.gameObject);
+		c.cutHeadSound = Snd("CutHeadSound", Sounds(c.gameObject));
 		GameObject fire = Obj("FireBall", null, 0, 0);
 		fire.AddComponent<Rigidbody2D>().gravityScale = 0;
 		fire.AddComponent<CircleCollider2D>().isTrigger = true;
@@ -345,6 +349,14 @@ public static class Scenes
 		return go;
 	}
 
+	// A child "Sounds" whose SoundController mutes the sounds put under it while sound is off.
+	static GameObject Sounds(GameObject parent)
+	{
+		GameObject sounds = Obj("Sounds", parent, 0, 0);
+		sounds.AddComponent<SoundController>();
+		return sounds;
+	}
+
 	static AudioSource Snd(string name, GameObject parent)
 	{
 		return Obj(name, parent, 0, 0).AddComponent<AudioSource>();
@@ -383,6 +395,7 @@ public static class Scenes
 	{
 		GameObject go = Obj(name, e, x, y);
 		go.tag = "Body";
+		go.layer = LayerMask.NameToLayer("Body");
 		go.AddComponent<SpriteRenderer>();
 		Box(go, w, h, true);
 		return go.AddComponent<BodyPartMaskController>();

@@ -40,15 +40,16 @@ public class JobTests : GameTest
 		x = Player.transform.position.x;
 		Run("key LeftArrow 50");
 		Assert.True(Player.transform.position.x < x - 1);
+		// BeginScene (x -10, 2 wide) stops him
+		Run("key LeftArrow 150");
+		Assert.Equal(-8.4f, Player.transform.position.x, 1);
 		Run("key UpArrow 1");
 		Assert.True(Player.isJumping);
 		Until(() => !Player.isJumping, 100);
 		// Walking right, then Down too: he crouches and stops
-		Input.heldKeys.Add(KeyCode.RightArrow);
-		Run("frames 10", "key DownArrow 50");
+		Run("key RightArrow 10", "key RightArrow+DownArrow 50");
 		x = Player.transform.position.x;
-		Run("key DownArrow 20");
-		Input.heldKeys.Remove(KeyCode.RightArrow);
+		Run("key RightArrow+DownArrow 20");
 		Assert.Equal(1, Player.animator.GetInteger("stand"));
 		Assert.Equal(x, Player.transform.position.x, 1);
 	}
@@ -470,6 +471,9 @@ public class JobTests : GameTest
 		Assert.False(Find("SoundToggle").GetComponent<Toggle>().isOn);
 		Assert.False(Find("MusicToggle").GetComponent<Toggle>().isOn);
 		Assert.False(Find("BackgroundMusic").GetComponent<AudioSource>().isPlaying);
+		// A level's sounds are muted too
+		Run("key Alpha1 1", "frames 10", "mouse 900 500 1");
+		Assert.Equal(1, Count("Sound DeagleSound (muted)"));
 	}
 
 	[Fact]

@@ -10,10 +10,11 @@ public class RuleTests : GameTest
 	[Theory]
 	[InlineData(0, "SawMan", "Head", 40, 100)]
 	[InlineData(0, "SawMan", "Legs", 70, 10)]
+	[InlineData(0, "SawMan", "Torso", 70, 10, 0.45f)]
 	[InlineData(2, "SawMan", "Legs", -70, 10)]
 	[InlineData(0, "Monk", "Legs", 70, 10)]
 	[InlineData(2, "Monk", "Legs", -155, 10)]
-	public void DamageAndPointsByGunAndPart(int gun, string enemy, string part, float health, int points)
+	public void DamageAndPointsByGunAndPart(int gun, string enemy, string part, float health, int points, float above = 0)
 	{
 		StartLevel();
 		if (enemy == "Monk")
@@ -26,7 +27,8 @@ public class RuleTests : GameTest
 		}
 		Run("key Alpha" + (gun + 1) + " 1");
 		EnemyController e = Enemy<EnemyController>(enemy);
-		Click(e.transform.Find(part).gameObject);
+		// The masked torso's BloodBox covers its middle: a shot above it hits the torso alone
+		Click(e.transform.Find(part).position + new Vector3(0, above, 0));
 		Assert.Equal(health, e.healthPoint);
 		Assert.Equal(points, GM.Score);
 	}

@@ -1,6 +1,7 @@
 // Stand-in for Unity's 2D physics (UnityEngine), plainly: bodies integrate forces, gravity and
-// drag; axis-aligned overlaps raise trigger and collision enter messages; a falling body rests
-// on top of a collider that has no Rigidbody2D. No other physics.
+// drag; axis-aligned overlaps raise trigger and collision enter messages, but for pairs of layers
+// set to ignore each other; a body is pushed out of a collider that has no Rigidbody2D along the
+// shorter overlap, up onto it (when falling) or to the side. No other physics.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -77,6 +78,13 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		internal static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
+		static HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+
+		public static void IgnoreLayerCollision(int layer1, int layer2)
+		{
+			ignoredLayers.Add((layer1, layer2));
+			ignoredLayers.Add((layer2, layer1));
+		}
 
 		static bool Live(Component c) { return !c.destroyed && c.gameObject.inScene && c.gameObject.activeInHierarchy && (!(c is Behaviour) || ((Behaviour)c).enabled); }
 
@@ -84,7 +92,8 @@ namespace UnityEngine
 		{
 			Bounds p = a.bounds, q = b.bounds;
 			const float e = 0.001f;
-			return p.min.x <= q.max.x + e && q.min.x <= p.max.x + e && p.min.y <= q.max.y + e && q.min.y <= p.max.y + e;
+			return !ignoredLayers.Contains((a.gameObject.layer, b.gameObject.layer)) &&
+				p.min.x <= q.max.x + e && q.min.x <= p.max.x + e && p.min.y <= q.max.y + e && q.min.y <= p.max.y + e;
 		}
 
 		internal static void Step()
@@ -95,10 +104,20 @@ namespace UnityEngine
 			Dictionary<Collider2D, Rigidbody2D> bodies = colliders.ToDictionary(c => c, c => c.body);
 			foreach (Collider2D c in colliders.Where(c => !c.isTrigger && bodies[c] != null))
 				foreach (Collider2D ground in colliders.Where(g => !g.isTrigger && bodies[g] == null))
-					if (bodies[c].velocity.y <= 0 && Overlap(c, ground) && c.bounds.center.y > ground.bounds.max.y)
+					if (Overlap(c, ground))
 					{
-						bodies[c].transform.position += new Vector3(0, ground.bounds.max.y - c.bounds.min.y, 0);
-						bodies[c].velocity = new Vector2(bodies[c].velocity.x, 0);
+						Bounds p = c.bounds, q = ground.bounds;
+						float up = q.max.y - p.min.y, side = p.center.x < q.center.x ? q.min.x - p.max.x : q.max.x - p.min.x;
+						if (Mathf.Abs(side) < up)
+						{
+							bodies[c].transform.position += new Vector3(side, 0, 0);
+							bodies[c].velocity = new Vector2(0, bodies[c].velocity.y);
+						}
+						else if (bodies[c].velocity.y <= 0)
+						{
+							bodies[c].transform.position += new Vector3(0, up, 0);
+							bodies[c].velocity = new Vector2(bodies[c].velocity.x, 0);
+						}
 					}
 			contacts.RemoveWhere(p => !Live(p.Item1) || !Live(p.Item2) || !Overlap(p.Item1, p.Item2));
 			List<(Collider2D, Collider2D)> entered = new List<(Collider2D, Collider2D)>();

@@ -95,7 +95,7 @@ namespace UnityEngine
 
 	public static class LayerMask
 	{
-		static readonly string[] layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Fatality" };
+		static readonly string[] layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Fatality", "Hole", "Body" };
 		public static int NameToLayer(string layerName) { return Array.IndexOf(layers, layerName); }
 	}
 
