@@ -168,8 +168,7 @@ public static class Scenes
 		pc.shotgunSound = Snd("ShotgunSound", sounds);
 		pc.hitSound = Snd("HitSound", sounds);
 		pc.dragonDeadthSound = Snd("DragonDeathSound", sounds);
-		pc.mp5Sound = Snd("Mp5Sound", null);
-		Host.MakePrefab(pc.mp5Sound.gameObject);
+		pc.mp5Sound = Snd("Mp5Sound", sounds);
 		// The shot circle: a trigger circle and, as child 0, the hole sprite with its box
 		GameObject shot = Obj("ShotCirclePref1", null, 0, 0);
 		shot.AddComponent<SpriteRenderer>();

@@ -474,6 +474,8 @@ public class JobTests : GameTest
 		// A level's sounds are muted too
 		Run("key Alpha1 1", "frames 10", "mouse 900 500 1");
 		Assert.Equal(1, Count("Sound DeagleSound (muted)"));
+		Run("key RightArrow 80", "mouse 900 500 1");
+		Assert.Equal(1, Count("Sound Mp5Sound(Clone) (muted)"));
 	}
 
 	[Fact]
