@@ -23,6 +23,7 @@ public class BackgroundMusicController : MonoBehaviour
 		else if (instance != this)
 		{
 			Destroy(gameObject);
+			return;
 		}
 		DontDestroyOnLoad(gameObject);
 		enableSound = PlayerPrefs.GetInt("enableSound", 1) == 1;

@@ -97,6 +97,7 @@ public class EnemyMonkController1 : EnemyController
 				GameManager.instance.EnemyDestroySound.Play();
 				playedSound = true;
 				Debug.Log("Play destroy sound");
+				RemoveShotCircles();
 			}
 		}
 

@@ -59,6 +59,7 @@ public class GameManager : MonoBehaviour
 		else if (instance != this)
 		{
 			Destroy(gameObject);
+			return;
 		}
 		// The Canvas is kept alive along with the manager, so the HUD survives level loads.
 		DontDestroyOnLoad(gameObject);

@@ -24,7 +24,7 @@ public class LeftBossKnifeController : MonoBehaviour
 
 	void Start()
 	{
-		originPos = transform.position;
+		originPos = transform.localPosition;
 		originScale = transform.localScale;
 		parent = transform.parent;
 		child = transform.GetChild(0).gameObject;
@@ -53,14 +53,14 @@ public class LeftBossKnifeController : MonoBehaviour
 			iTween.MoveBy(child, iTween.Hash("y", throwHeight, "time", throwTime / 4, "easeType", iTween.EaseType.easeOutQuad));
 			iTween.MoveBy(child, iTween.Hash("y", -throwHeight, "time", throwTime / 4, "delay", throwTime / 4, "easeType", iTween.EaseType.easeInCubic));
 		}
-		iTween.MoveTo(gameObject, iTween.Hash("position", originPos, "time", throwTime / 2, "easeType", iTween.EaseType.linear, "oncomplete", "onCompleteReturn", "oncompletetarget", gameObject));
+		iTween.MoveTo(gameObject, iTween.Hash("position", parent.TransformPoint(originPos), "time", throwTime / 2, "easeType", iTween.EaseType.linear, "oncomplete", "onCompleteReturn", "oncompletetarget", gameObject));
 	}
 	
 	public void ResetPosition()
 	{
 		Debug.Log("ResetPosition in Left");
 		transform.parent = parent;
-		transform.position = originPos;
+		transform.localPosition = originPos;
 		child.transform.localPosition = new Vector3(0, 0, 0);
 		transform.localEulerAngles  = new Vector3(0, 0, 0);
 		childChild.transform.localPosition = new Vector3(0, 0, 0);

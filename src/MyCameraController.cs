@@ -76,9 +76,8 @@ public class MyCameraController : MonoBehaviour
 
 		if (GameManager.instance.PlayerController && GameManager.instance.PlayerController.gameObject.activeInHierarchy)
 		{
-			// Aims 3 units ahead of the player. Using fixedDeltaTime makes the smoothing step
-			// constant per frame regardless of frame rate.
-			targetX = Mathf.Lerp(transform.position.x, GameManager.instance.PlayerController.transform.position.x + 3f, xSmooth * Time.fixedDeltaTime);
+			// Aims 3 units ahead of the player; the smoothing step scales with the frame time.
+			targetX = Mathf.Lerp(transform.position.x, GameManager.instance.PlayerController.transform.position.x + 3f, xSmooth * Time.deltaTime);
 		}
 
 		targetX = Mathf.Clamp(targetX, minXAndY.x, maxXAndY.x);

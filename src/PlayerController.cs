@@ -289,6 +289,7 @@ public class PlayerController : MonoBehaviour {
                             createShotObject ((Vector2)Camera.main.ScreenToWorldPoint (finger.position));
                         } else {
                             if (finger.phase == TouchPhase.Began) {
+                                isFiring = true;
                                 createShotObject ((Vector2)Camera.main.ScreenToWorldPoint (finger.position));
                             } else {
                                 isShooting = false;
@@ -392,6 +393,7 @@ public class PlayerController : MonoBehaviour {
 					// of cutting each other off.
 					AudioSource newSound = Instantiate(mp5Sound, transform.position, Quaternion.identity) as AudioSource; 
 					newSound.Play(); 
+					Destroy(newSound.gameObject, newSound.clip.length);
 				} else if (currentGunType == PlayerController.GUN_SHOTGUN) {
 					shotgunSound.Play ();
 				}

@@ -21,7 +21,7 @@ public class RightBossKnifeController : MonoBehaviour {
 	int type;
 	// Use this for initialization
 	void Awake () {
-		originPos = transform.position;
+		originPos = transform.localPosition;
 		parent = transform.parent;
 		child = transform.GetChild(0).gameObject;
 		childChild = child.transform.GetChild (0).gameObject;
@@ -51,13 +51,13 @@ public class RightBossKnifeController : MonoBehaviour {
 			iTween.MoveBy (child, iTween.Hash ("y", throwHeight, "time", throwTime/4, "delay", throwTime/4, "easeType", iTween.EaseType.easeInCubic));
 		}
 		// The way back takes half the throw time, so it moves twice as fast as the throw out.
-		iTween.MoveTo(gameObject, iTween.Hash("position", originPos, "time", throwTime/2, "easeType", iTween.EaseType.linear, "oncomplete", "onCompleteReturn", "oncompletetarget", gameObject));
+		iTween.MoveTo(gameObject, iTween.Hash("position", parent.TransformPoint(originPos), "time", throwTime/2, "easeType", iTween.EaseType.linear, "oncomplete", "onCompleteReturn", "oncompletetarget", gameObject));
 	}
 
 	public void ResetPosition() {
 		Debug.Log ("ResetPosition in Right");
 		transform.parent = parent;
-		transform.position = originPos;
+		transform.localPosition = originPos;
 		transform.localEulerAngles = new Vector3 (0f, 0f, 0f);
 		child.transform.localPosition = new Vector3 (0f, 0f, 0f);
 		childChild.transform.localPosition = new Vector3 (0f, 0f, 0f);

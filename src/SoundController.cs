@@ -23,6 +23,10 @@ public class SoundController : MonoBehaviour {
 		}
 	}
 	
+	void OnDestroy () {
+		BackgroundMusicController.instance.OnSoundEnableEvent -= Instance_OnSoundEnableEvent;
+	}
+
 	void FixedUpdate () {
 	
 	}

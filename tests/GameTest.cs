@@ -55,15 +55,15 @@ public abstract class GameTest
 
 	/// <summary>
 	/// Clicks (holds the button for n frames, or touches) where the world point shows on screen,
-	/// then runs the frame in which the shot meets what it hit.
+	/// then runs the frame in which the shot meets what it hit (or the given command).
 	/// </summary>
-	protected void Click(Vector3 world, int frames = 1, string input = "mouse")
+	protected void Click(Vector3 world, int frames = 1, string input = "mouse", string then = "frames 1")
 	{
 		Camera cam = Camera.main;
 		Vector3 c = cam.transform.position;
 		float x = ((world.x - c.x) / (2 * cam.orthographicSize * cam.aspect) + 0.5f) * Screen.width;
 		float y = ((world.y - c.y) / (2 * cam.orthographicSize) + 0.5f) * Screen.height;
-		Run(FormattableString.Invariant($"{input} {x:0.##} {y:0.##} {frames}"), "frames 1");
+		Run(FormattableString.Invariant($"{input} {x:0.##} {y:0.##} {frames}"), then);
 	}
 
 	protected void Click(GameObject target) { Click(target.transform.position); }

@@ -89,7 +89,9 @@ public class JobTests : GameTest
 	{
 		StartLevel(platform);
 		Vector3 hand = Player.leftHand.position, target = hand + new Vector3(-2, 2, 0);
-		Click(target, 1, input);
+		Click(target, 1, input, "frames 0");
+		Assert.True(Player.leftHandParent.GetBool("isShooting"));
+		Run("frames 1");
 		Assert.Equal(135, Player.leftHand.eulerAngles.z, 0);
 		GameObject shot = Object.FindObjectsOfType<ShotCircleController>().Single().gameObject;
 		Assert.Equal(target.x, shot.transform.position.x, 1);
@@ -305,6 +307,14 @@ public class JobTests : GameTest
 		Until(() => Player.GetCollider2D().bounds.max.x > boss.GetComponent<Collider2D>().bounds.min.x + 0.5f, 100, "key RightArrow 1");
 		Assert.Null(boss.LeftKnife.transform.parent);
 		Assert.False(Player.IsDead());
+		// A shot knocks the boss back; each knife then comes back to its spot on him
+		Click(boss.gameObject);
+		Player.transform.position = new Vector3(20, -0.5f, 0);
+		Until(() => boss.LeftKnife.transform.parent == boss.transform, 200);
+		Assert.Equal(-0.9f, boss.LeftKnife.transform.localPosition.x, 3);
+		Until(() => boss.RightKnife.transform.parent == null, 300);
+		Until(() => boss.RightKnife.transform.parent == boss.transform, 300);
+		Assert.Equal(0.9f, boss.RightKnife.transform.localPosition.x, 3);
 		KnifeDeath();
 		boss = Enemy<EnemyBossController>("Boss");
 		Assert.True(boss.IsAttacking);
@@ -476,6 +486,8 @@ public class JobTests : GameTest
 		Assert.Equal(1, Count("Sound DeagleSound (muted)"));
 		Run("key RightArrow 80", "mouse 900 500 1");
 		Assert.Equal(1, Count("Sound Mp5Sound(Clone) (muted)"));
+		Run("frames 50");
+		Assert.Null(Find("Mp5Sound(Clone)"));
 	}
 
 	[Fact]

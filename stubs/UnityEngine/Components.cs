@@ -27,14 +27,20 @@ namespace UnityEngine
 		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 	}
 
-	/// <summary>Play logs the object's name; a clip counts as playing for 1 s unless it loops.</summary>
+	public class AudioClip : Object
+	{
+		public float length = 1f;
+	}
+
+	/// <summary>Play logs the object's name; a clip counts as playing for its length unless it loops.</summary>
 	public class AudioSource : Behaviour
 	{
 		public bool mute, loop;
+		public AudioClip clip = new AudioClip();
 		bool playing;
 		float playedAt;
 
-		public bool isPlaying { get { return playing && (loop || Time.time < playedAt + 1f); } }
+		public bool isPlaying { get { return playing && (loop || Time.time < playedAt + clip.length); } }
 		public void Play()
 		{
 			playing = true;

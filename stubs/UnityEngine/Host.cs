@@ -20,6 +20,7 @@ namespace UnityEngine
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Object> destroyQueue = new List<Object>();
+		internal static List<(Object obj, float due)> destroyLater = new List<(Object, float)>();
 		internal static List<Timed> invokes = new List<Timed>(), routines = new List<Timed>();
 		internal static bool building;
 		internal static int copying, frames;
@@ -30,7 +31,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects) go.destroyed = true;
-			objects.Clear(); destroyQueue.Clear(); invokes.Clear(); routines.Clear();
+			objects.Clear(); destroyQueue.Clear(); destroyLater.Clear(); invokes.Clear(); routines.Clear();
 			frames = 0; Time.time = 0; pendingScene = null;
 			SceneManager.Clear(); Physics2D.contacts.Clear(); GUI.labels.Clear();
 			Input.heldKeys.Clear(); Input.mouseHeld = false; Input.touches = new Touch[0]; Input.EndFrame();
@@ -62,6 +63,7 @@ namespace UnityEngine
 			}
 			GUI.labels.Clear();
 			Broadcast("OnGUI");
+			foreach (var d in destroyLater.Where(d => d.due <= Time.time + 1e-4f).ToList()) { destroyLater.Remove(d); Object.Destroy(d.obj); }
 			foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
 			destroyQueue.Clear();
 			Input.EndFrame();

@@ -25,6 +25,7 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object { return Host.Copy(original, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return Host.Copy(original, position); }
 		public static void Destroy(Object obj) { if (obj) Host.destroyQueue.Add(obj); }
+		public static void Destroy(Object obj, float t) { Host.destroyLater.Add((obj, Time.time + t)); }
 		public static void DontDestroyOnLoad(Object obj) { GameObject go = obj as GameObject ?? ((Component)obj).gameObject; go.transform.root.gameObject.keep = true; }
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
