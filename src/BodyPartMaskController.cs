@@ -34,11 +34,11 @@ public class BodyPartMaskController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Moves the part a little along x and back; the shotgun (2) pushes it farther.
+	/// Moves the part a little along x and back; the shotgun pushes it farther.
 	/// </summary>
 	public void ShakeBodyPart(int gunType)
 	{
-		float x = gunType == 2 ? 0.1f : 0.03f;
+		float x = gunType == PlayerController.GUN_SHOTGUN ? 0.1f : 0.03f;
 		iTween.MoveBy(gameObject, iTween.Hash("x", x, "time", 0.05f, "easetype", iTween.EaseType.easeOutQuad));
 		iTween.MoveBy(gameObject, iTween.Hash("x", -x, "time", 0.05f, "delay", 0.05f, "easetype", iTween.EaseType.easeInOutQuad));
 	}

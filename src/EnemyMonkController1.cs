@@ -41,12 +41,12 @@ public class EnemyMonkController1 : EnemyController
 	}
 
 	/// <summary>
-	/// Shots with gunType 2 deal 1.5 times damage here, e.g. 10 becomes 15, before the shared hit
+	/// Shotgun shots deal 1.5 times damage here, e.g. 10 becomes 15, before the shared hit
 	/// handling runs.
 	/// </summary>
 	public override void Hit(ShotCircleController shot, float damage, float strength)
 	{
-		if (shot.gunType == 2)
+		if (shot.gunType == PlayerController.GUN_SHOTGUN)
 		{
 			damage = damage * 1.5f;
 		}

@@ -43,7 +43,7 @@ public class GameManager : MonoBehaviour
 	private SpriteRenderer smallRectangle;
 	private bool isGameOver = false;
 	private List<int> listGuns = new List<int>();
-	private int currentGun = 0;
+	private int currentGun = PlayerController.GUN_PISTOL;
 
 
 	/// <summary>
@@ -80,16 +80,16 @@ public class GameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Gun 1 is the Mp5 and gun 2 the Shotgun; setting the icon alpha to 1 shows it as owned. Other
+	/// Shows the Mp5 or Shotgun icon as owned by setting its alpha to 1. Other
 	/// values are ignored.
 	/// </summary>
 	public void AddGun(int gun)
 	{
-		if (gun == 1)
+		if (gun == PlayerController.GUN_MP5)
 		{
 			GunMp5Icon.GetComponent<UnityEngine.UI.Image>().color = new Color(1f, 1f, 1f, 1f);
 		}
-		else if (gun == 2)
+		else if (gun == PlayerController.GUN_SHOTGUN)
 		{
 			GunShotgunIcon.GetComponent<UnityEngine.UI.Image>().color = new Color(1f, 1f, 1f, 1f);
 		}
@@ -288,7 +288,7 @@ public class GameManager : MonoBehaviour
 	{
 		listGuns.Clear();
 		Lives = 3;
-		currentGun = 0;
+		currentGun = PlayerController.GUN_PISTOL;
 		Score = 0;
 		ScoreText.text = "Score: 0";
 		GameOver.SetActive(false);
@@ -300,13 +300,13 @@ public class GameManager : MonoBehaviour
 
 	/// <summary>
 	/// Saves the player's guns and current gun before the player object is destroyed, so StartGame
-	/// can restore them after the load. Gun 0 is removed from the saved list.
+	/// can restore them after the load. The pistol is removed from the saved list.
 	/// </summary>
 	public void LoadScene(string sceneName)
 	{
 		listGuns = instance.PlayerController.listGuns;
 		currentGun = instance.PlayerController.currentGunType;
-		listGuns.Remove(0);
+		listGuns.Remove(PlayerController.GUN_PISTOL);
 		Destroy(instance.PlayerController.gameObject);
 		SceneManager.LoadScene(sceneName);
 	}

@@ -199,11 +199,11 @@ public class PlayerController : MonoBehaviour {
 					Debug.Log ("click over button panel");
 				}
 				if (Input.GetKeyDown (KeyCode.Alpha1)) {
-					this.switchGun(0);
+					this.switchGun(GUN_PISTOL);
 				} else if (Input.GetKeyDown (KeyCode.Alpha2)) {
-					this.switchGun(1);
+					this.switchGun(GUN_MP5);
 				} else if (Input.GetKeyDown (KeyCode.Alpha3)) {
-					this.switchGun(2);
+					this.switchGun(GUN_SHOTGUN);
 				}
 				if (Input.GetKey (KeyCode.UpArrow) || Input.GetKey (KeyCode.W)) {
 					if (isJumping == false) {

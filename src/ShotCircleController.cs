@@ -36,7 +36,7 @@ public class ShotCircleController : MonoBehaviour {
 		this.strength = strength;
 		this.gunType = gunType;
 
-		if (gunType == 2) {
+		if (gunType == PlayerController.GUN_SHOTGUN) {
 			transform.localScale = new Vector3 (0.8f, 0.8f, 0.8f);
 		} else {
 			transform.localScale = new Vector3 (0.2f, 0.2f, 0.2f);
@@ -201,7 +201,7 @@ public class ShotCircleController : MonoBehaviour {
 						transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 						spriteRenderer.enabled = true;
 						childSpriteRenderer.enabled = true;
-						if (gunType == 2) {
+						if (gunType == PlayerController.GUN_SHOTGUN) {
 							
 						} else {
 							childSpriteRenderer.enabled = false;
@@ -210,7 +210,7 @@ public class ShotCircleController : MonoBehaviour {
 					}
 				} else {
 					spriteRenderer.enabled = true;
-					if (gunType == 2) {
+					if (gunType == PlayerController.GUN_SHOTGUN) {
 						if (bpController.IsUpperPart) {
 							if (bpController.CanCreateHole () && collider.OverlapPoint (points_ [0]) && collider.OverlapPoint (points_ [1]) && collider.OverlapPoint (points_ [2]) &&
 							    collider.OverlapPoint (points_ [3])) {
@@ -231,7 +231,7 @@ public class ShotCircleController : MonoBehaviour {
 			else	// Normal way
 			{
 				Debug.Log("Shot 2");
-				if (gunType != 2) {					
+				if (gunType != PlayerController.GUN_SHOTGUN) {					
 					collided = true;
 					transform.parent = collider.transform;
 					spriteRenderer.enabled = false;
