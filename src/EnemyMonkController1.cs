@@ -80,7 +80,6 @@ public class EnemyMonkController1 : EnemyController
 				r1.interpolation = RigidbodyInterpolation2D.Interpolate;
 				r1.gravityScale = 5;
 				this.collider2d.offset = new Vector2(this.collider2d.offset.x, 0.2f);
-				Vector2 v1 = this.collider2d.bounds.size;
 				(this.collider2d as BoxCollider2D).size = new Vector2((this.collider2d as BoxCollider2D).size.x, 1.3f);
 				// Stops any running move so the tween does not fight the falling body.
 				iTween.Stop(gameObject);
@@ -165,23 +164,15 @@ public class EnemyMonkController1 : EnemyController
 
 				if (attack == 1)
 				{
-					float launchHorPosition = 0;
-					launchHorPosition = fireTopYPosition;
-					bool isTop = true;
-					attack = 1;
 					animator.SetInteger("attack", attack);
 
-					StartCoroutine(AttackFireBall(isTop, new Vector3(transform.position.x, launchHorPosition, 0)));
+					StartCoroutine(AttackFireBall(true, new Vector3(transform.position.x, fireTopYPosition, 0)));
 				}
 				else if (attack == 2)
 				{
-					float launchHorPosition = 0;
-					launchHorPosition = fireBotYPosition;
-					bool isTop = false;
-					attack = 2;
 					animator.SetInteger("attack", attack);
 
-					StartCoroutine(AttackFireBall(isTop, new Vector3(transform.position.x, launchHorPosition, 0)));
+					StartCoroutine(AttackFireBall(false, new Vector3(transform.position.x, fireBotYPosition, 0)));
 				}
 				else if (attack == 3)
 				{
@@ -210,14 +201,14 @@ public class EnemyMonkController1 : EnemyController
 		// The delay lets the attack animation reach its throw before the fireball appears.
 		yield return new WaitForSeconds(0.6f);
 
-		GameObject obj = (GameObject)Instantiate(fireBasePrefab, pos, Quaternion.identity);
+		GameObject obj = Instantiate(fireBasePrefab, pos, Quaternion.identity);
 		obj.GetComponent<FireBallController>().Init(isTop);
 	}
 
 	IEnumerator AttackLightning(Vector3 position)
 	{
 		yield return new WaitForSeconds(2f);
-		GameObject obj = (GameObject)Instantiate(lightningPrefab, position, Quaternion.identity);
+		Instantiate(lightningPrefab, position, Quaternion.identity);
 	}
 
 	void EndPhase1()

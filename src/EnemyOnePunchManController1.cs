@@ -55,8 +55,7 @@ public class EnemyOnePunchManController1 : EnemyController
 				{
 					// Random.Range with ints excludes the upper bound, so this is 1 or 2; 0 means
 					// no press.
-					int test = Random.Range(1, 3);
-					animator.SetInteger("random", test);
+					animator.SetInteger("random", Random.Range(1, 3));
 				}
 				else
 				{
@@ -66,8 +65,7 @@ public class EnemyOnePunchManController1 : EnemyController
 		}
 		else if (this.phase == 0 && Input.GetMouseButton(0))
 		{
-			int test = Random.Range(1, 3);
-			animator.SetInteger("random", test);
+			animator.SetInteger("random", Random.Range(1, 3));
 		}
 		else
 		{

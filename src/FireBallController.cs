@@ -46,8 +46,6 @@ public class FireBallController : MonoBehaviour
 			this.fireMid.startSize = 2f;
 			if (transform.position.x <= GameManager.instance.PlayerController.transform.position.x)
 			{
-				Vector2 v1 = rigidBody.velocity;
-				v1.x = 0;
 				transform.position = new Vector3(GameManager.instance.PlayerController.transform.position.x, transform.position.y, 0);	 
 				// Queued every frame while held; the burn starts once the first call has made
 				// allowBurn true, about 2 seconds later.

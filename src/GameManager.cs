@@ -71,7 +71,7 @@ public class GameManager : MonoBehaviour
 	void Start()
 	{
 		bloodEject = transform.Find("BloodEject").gameObject;
-		touchCircle = transform.Find("TouchCircle").gameObject.transform;
+		touchCircle = transform.Find("TouchCircle");
 		touchCircleRenderer = touchCircle.GetComponent<SpriteRenderer>();
 		if (AdsController.instance)
 		{
@@ -110,11 +110,11 @@ public class GameManager : MonoBehaviour
 		GameObject result = null;
 		if (instance.isGreenStyle)
 		{
-			result = Instantiate(instance.PlayerGreenPrefab, Camera.main.GetComponent<MyCameraController>().StartPosition.position, Quaternion.identity) as GameObject;
+			result = Instantiate(instance.PlayerGreenPrefab, Camera.main.GetComponent<MyCameraController>().StartPosition.position, Quaternion.identity);
 		}
 		else
 		{
-			result = Instantiate(instance.PlayerRedPrefab, Camera.main.GetComponent<MyCameraController>().StartPosition.position, Quaternion.identity) as GameObject;
+			result = Instantiate(instance.PlayerRedPrefab, Camera.main.GetComponent<MyCameraController>().StartPosition.position, Quaternion.identity);
 		}
 		instance.PlayerController = result.GetComponent<PlayerController>();
 		instance.PlayerController.listGuns.AddRange(listGuns);
@@ -168,8 +168,7 @@ public class GameManager : MonoBehaviour
 			GameOver.SetActive(true);
 		}
 		
-		int rd = Random.Range(0, 2);
-		if (rd == 0 && AdsController.instance)
+		if (Random.Range(0, 2) == 0 && AdsController.instance)
 		{
 			AdsController.instance.showFulLBanner();
 		}
@@ -181,11 +180,11 @@ public class GameManager : MonoBehaviour
 		GameObject newGameObj = null;
 		if (isGameOver)
 		{
-			newGameObj = Instantiate(SmallRectangleRedPrefab, new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, 1f), Quaternion.identity) as GameObject;
+			newGameObj = Instantiate(SmallRectangleRedPrefab, new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, 1f), Quaternion.identity);
 		}
 		else
 		{
-			newGameObj = Instantiate(SmallRectanglePrefab, new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, 1f), Quaternion.identity) as GameObject;
+			newGameObj = Instantiate(SmallRectanglePrefab, new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, 1f), Quaternion.identity);
 		}
 		smallRectangle = newGameObj.GetComponent<SpriteRenderer>();
 		float actualScaleX = ScaleSameWidthAs(newGameObj.GetComponent<SpriteRenderer>(), cameraWidth);

@@ -25,8 +25,6 @@ public class MyCameraController : MonoBehaviour
 	{
 		float backSceneMaxX = GameObject.Find("BeginScene").GetComponent<BoxCollider2D>().bounds.max.x;
 		float endSceneMinX = GameObject.Find("EndScene").GetComponent<BoxCollider2D>().bounds.min.x;
-		Vector3 cameraMinXAndY = GetComponent<Camera>().ViewportToWorldPoint(new Vector3(0, 0, 0));
-		Vector3 cameraMaxXAndY = GetComponent<Camera>().ViewportToWorldPoint(new Vector3(1, 1, 0));
 		float cameraHeight = 2f * GetComponent<Camera>().orthographicSize;
 		float cameraWidth = cameraHeight * GetComponent<Camera>().aspect;
 

@@ -160,8 +160,7 @@ public class PlayerController : MonoBehaviour {
 	/// </summary>
 	public static bool isPointerOver(RectTransform button, Vector2 point) {
 
-		var rect_ = new Rect(button.rect.x, button.rect.y, 0f, 0f);
-		Vector3 buttonPos = button.TransformPoint(rect_.x, rect_.y, 0f);
+		Vector3 buttonPos = button.TransformPoint(button.rect.x, button.rect.y, 0f);
 		Vector3 buttonSize = button.TransformVector(button.rect.size);
 
 		return new Rect(buttonPos.x, buttonPos.y, buttonSize.x, buttonSize.y).Contains(point);
@@ -195,7 +194,7 @@ public class PlayerController : MonoBehaviour {
 		if (isDead == false) {
 			rotateHand = false;
 			if (GameManager.instance.IsMobilePlatform() == false) {
-				if (isPointerOver (GameManager.instance.PanelButton, (Vector2)Input.mousePosition)) {
+				if (isPointerOver (GameManager.instance.PanelButton, Input.mousePosition)) {
 					Debug.Log ("click over button panel");
 				}
 				if (Input.GetKeyDown (KeyCode.Alpha1)) {
@@ -223,13 +222,13 @@ public class PlayerController : MonoBehaviour {
                 // The MP5 fires while the button is held; other guns fire only on a new press.
                 if (currentGunType == PlayerController.GUN_MP5) {
                     if (Input.GetMouseButton (0)) {
-                        createShotObject ((Vector2)Camera.main.ScreenToWorldPoint (Input.mousePosition));
+                        createShotObject (Camera.main.ScreenToWorldPoint (Input.mousePosition));
                     } else {
                         isShooting = false;
                     }
                 } else {
                     if (Input.GetMouseButtonDown (0)) {
-                        createShotObject ((Vector2)Camera.main.ScreenToWorldPoint (Input.mousePosition));
+                        createShotObject (Camera.main.ScreenToWorldPoint (Input.mousePosition));
                     } else {
                         isShooting = false;
                     }
@@ -286,11 +285,11 @@ public class PlayerController : MonoBehaviour {
 					if (isPointerOver (GameManager.instance.PanelButton, finger.position) == false) {
                         if (currentGunType == PlayerController.GUN_MP5) {
                             isFiring = true;
-                            createShotObject ((Vector2)Camera.main.ScreenToWorldPoint (finger.position));
+                            createShotObject (Camera.main.ScreenToWorldPoint (finger.position));
                         } else {
                             if (finger.phase == TouchPhase.Began) {
                                 isFiring = true;
-                                createShotObject ((Vector2)Camera.main.ScreenToWorldPoint (finger.position));
+                                createShotObject (Camera.main.ScreenToWorldPoint (finger.position));
                             } else {
                                 isShooting = false;
                             }
@@ -391,7 +390,7 @@ public class PlayerController : MonoBehaviour {
 				} else if (currentGunType == PlayerController.GUN_MP5) {
 					// Each MP5 shot plays a new copy of its sound so rapid shots overlap instead
 					// of cutting each other off.
-					AudioSource newSound = Instantiate(mp5Sound, transform.position, Quaternion.identity) as AudioSource; 
+					AudioSource newSound = Instantiate(mp5Sound, transform.position, Quaternion.identity); 
 					newSound.Play(); 
 					Destroy(newSound.gameObject, newSound.clip.length);
 				} else if (currentGunType == PlayerController.GUN_SHOTGUN) {
@@ -445,8 +444,7 @@ public class PlayerController : MonoBehaviour {
 			}
 		}
 		// The restart is requested only once, however many deaths are reported.
-		if (restartSceneAfterDead) {
-		} else {
+		if (!restartSceneAfterDead) {
 			restartSceneAfterDead = true;
 			GameManager.instance.RestartDelay ();
 		}

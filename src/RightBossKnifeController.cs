@@ -31,7 +31,6 @@ public class RightBossKnifeController : MonoBehaviour {
 		this.owner = owner;
 		this.type = type;
 		throwPhase = "start";
-		Vector3 targetPosition = transform.position;
 		this.targetPos = targetPos;
 
 		// The knife leaves its parent so the boss's own motion does not move it in flight.

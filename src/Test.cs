@@ -21,6 +21,5 @@ public class Test : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D coll) { 
 		Debug.Log ("Trigger");
-		Vector2 v = new Vector3(1,1,1);
 	}
 }
