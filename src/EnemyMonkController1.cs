@@ -76,9 +76,9 @@ public class EnemyMonkController1 : EnemyController
 
 				// Gravity makes the body fall once dead, and the collider is made solid so it
 				// lands instead of passing through.
-				Rigidbody2D r1 = gameObject.AddComponent<Rigidbody2D>();
-				r1.interpolation = RigidbodyInterpolation2D.Interpolate;
-				r1.gravityScale = 5;
+				Rigidbody2D body = gameObject.AddComponent<Rigidbody2D>();
+				body.interpolation = RigidbodyInterpolation2D.Interpolate;
+				body.gravityScale = 5;
 				this.collider2d.offset = new Vector2(this.collider2d.offset.x, 0.2f);
 				(this.collider2d as BoxCollider2D).size = new Vector2((this.collider2d as BoxCollider2D).size.x, 1.3f);
 				// Stops any running move so the tween does not fight the falling body.
@@ -119,11 +119,11 @@ public class EnemyMonkController1 : EnemyController
 					for (int tries = 0; tries < 10; tries++)
 					{
 						towardPosition = transform.position + new Vector3(Random.Range(-5f, 5f), Random.Range(-5f, 5f), 0);
-						Vector3 v1 = Camera.main.ViewportToWorldPoint(new Vector3(0, 0, 0));
-						Vector3 v2 = Camera.main.ViewportToWorldPoint(new Vector3(1, 1, 0));
-						Vector3 v3 = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0));
-						if (towardPosition.x < v3.x || towardPosition.y < v1.y ||
-							towardPosition.x > v2.x || towardPosition.y > v2.y)
+						Vector3 viewMin = Camera.main.ViewportToWorldPoint(new Vector3(0, 0, 0));
+						Vector3 viewMax = Camera.main.ViewportToWorldPoint(new Vector3(1, 1, 0));
+						Vector3 viewCentre = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0));
+						if (towardPosition.x < viewCentre.x || towardPosition.y < viewMin.y ||
+							towardPosition.x > viewMax.x || towardPosition.y > viewMax.y)
 							continue;
 						movingPhase = "towarding";
 						break;

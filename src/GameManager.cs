@@ -360,10 +360,10 @@ public class GameManager : MonoBehaviour
 		Debug.Log("Test test test");
 	}
 
-	public void SpawnEnemy(GameObject gameObject)
+	public void SpawnEnemy(GameObject enemyPrefab)
 	{
-		Vector3 temp = Camera.main.ViewportToWorldPoint(new Vector3(1, 1, 0));
-		Instantiate(gameObject, new Vector3(temp.x, -0.4f, 0), Quaternion.identity);
+		Vector3 viewTopRight = Camera.main.ViewportToWorldPoint(new Vector3(1, 1, 0));
+		Instantiate(enemyPrefab, new Vector3(viewTopRight.x, -0.4f, 0), Quaternion.identity);
 	}
 
 	/// <summary>

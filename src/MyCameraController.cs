@@ -23,12 +23,12 @@ public class MyCameraController : MonoBehaviour
 	/// </summary>
 	void Awake()
 	{
-		float backSceneMaxX = GameObject.Find("BeginScene").GetComponent<BoxCollider2D>().bounds.max.x;
+		float beginSceneMaxX = GameObject.Find("BeginScene").GetComponent<BoxCollider2D>().bounds.max.x;
 		float endSceneMinX = GameObject.Find("EndScene").GetComponent<BoxCollider2D>().bounds.min.x;
 		float cameraHeight = 2f * GetComponent<Camera>().orthographicSize;
 		float cameraWidth = cameraHeight * GetComponent<Camera>().aspect;
 
-		minXAndY.x = backSceneMaxX + cameraWidth * 0.5f;
+		minXAndY.x = beginSceneMaxX + cameraWidth * 0.5f;
 		maxXAndY.x = endSceneMinX - cameraWidth * 0.5f;
 	} 
 

@@ -218,7 +218,7 @@ public class PlayerController : MonoBehaviour {
 					animator.SetInteger ("stand", 0);
 				}
                 rotateHand = true;
-				pz = Camera.main.ScreenToWorldPoint (Input.mousePosition);
+				aimPoint = Camera.main.ScreenToWorldPoint (Input.mousePosition);
                 // The MP5 fires while the button is held; other guns fire only on a new press.
                 if (currentGunType == PlayerController.GUN_MP5) {
                     if (Input.GetMouseButton (0)) {
@@ -294,7 +294,7 @@ public class PlayerController : MonoBehaviour {
                                 isShooting = false;
                             }
                         }
-						pz = Camera.main.ScreenToWorldPoint (finger.position);
+						aimPoint = Camera.main.ScreenToWorldPoint (finger.position);
 						rotateHand = true;
 					} else {
 						isTouchOverButtonPanel = true;
@@ -311,8 +311,8 @@ public class PlayerController : MonoBehaviour {
 
 			} 
 			if (rotateHand) {
-				float dx = pz.x - leftHand.position.x;
-				float dy = pz.y - leftHand.position.y;
+				float dx = aimPoint.x - leftHand.position.x;
+				float dy = aimPoint.y - leftHand.position.y;
 				// Turns the hand toward the aim point; for example a target up and to the left at
 				// (-1, 1) gives 135 degrees.
 				float angle = Mathf.Atan2 (dy, dx) * 180 / Mathf.PI;
@@ -379,9 +379,9 @@ public class PlayerController : MonoBehaviour {
 
 	
 				// The blood sprite is flipped when the target is left of the player.
-				bool facingRight = pos.x - thisTransform.position.x > 0 ? false : true;
+				bool targetOnLeft = pos.x - thisTransform.position.x <= 0;
 				shotCircleController.SetBloodEject (GameManager.instance.bloodEject);
-				GameManager.instance.bloodEject.GetComponent<SpriteRenderer> ().flipX = facingRight;
+				GameManager.instance.bloodEject.GetComponent<SpriteRenderer> ().flipX = targetOnLeft;
 				countCircle++;
 				SpriteRenderer spriteRenderer = obj.GetComponent<SpriteRenderer> ();
 				spriteRenderer.sortingLayerName = "Body";
@@ -495,5 +495,5 @@ public class PlayerController : MonoBehaviour {
 	//cache our transform
 	Transform thisTransform;
 	AudioSource bloodSound;
-	Vector3 pz;
+	Vector3 aimPoint;
 }

@@ -13,8 +13,8 @@ public class ShotCircleController : MonoBehaviour {
 	private CircleCollider2D circleCollider;
 	private BoxCollider2D boxCollider;
 	private BodyPartMaskController bodyPartMaskReference;
-	private Vector2[] points = new Vector2[4];
-	private Vector2[] points_ = new Vector2[4];
+	private Vector2[] boxCorners = new Vector2[4];
+	private Vector2[] circleCorners = new Vector2[4];
 	private GameObject bloodEject;
 	private SpriteRenderer spriteRenderer;
 	private SpriteRenderer childSpriteRenderer;
@@ -76,15 +76,15 @@ public class ShotCircleController : MonoBehaviour {
 		}
 		boxCollider.enabled = true;
 
-		points [0] = new Vector2 (boxCollider.bounds.center.x - boxCollider.bounds.size.x * 0.5f, boxCollider.bounds.center.y - boxCollider.bounds.size.y * 0.5f);
-		points [1] = new Vector2 (boxCollider.bounds.center.x - boxCollider.bounds.size.x * 0.5f, boxCollider.bounds.center.y + boxCollider.bounds.size.y * 0.5f);
-		points [2] = new Vector2 (boxCollider.bounds.center.x + boxCollider.bounds.size.x * 0.5f, boxCollider.bounds.center.y - boxCollider.bounds.size.y * 0.5f);
-		points [3] = new Vector2 (boxCollider.bounds.center.x + boxCollider.bounds.size.x * 0.5f, boxCollider.bounds.center.y + boxCollider.bounds.size.y * 0.5f);
+		boxCorners [0] = new Vector2 (boxCollider.bounds.center.x - boxCollider.bounds.size.x * 0.5f, boxCollider.bounds.center.y - boxCollider.bounds.size.y * 0.5f);
+		boxCorners [1] = new Vector2 (boxCollider.bounds.center.x - boxCollider.bounds.size.x * 0.5f, boxCollider.bounds.center.y + boxCollider.bounds.size.y * 0.5f);
+		boxCorners [2] = new Vector2 (boxCollider.bounds.center.x + boxCollider.bounds.size.x * 0.5f, boxCollider.bounds.center.y - boxCollider.bounds.size.y * 0.5f);
+		boxCorners [3] = new Vector2 (boxCollider.bounds.center.x + boxCollider.bounds.size.x * 0.5f, boxCollider.bounds.center.y + boxCollider.bounds.size.y * 0.5f);
 
-		points_ [0] = new Vector2 (circleCollider.bounds.center.x - circleCollider.bounds.size.x * 0.5f, circleCollider.bounds.center.y - circleCollider.bounds.size.y * 0.5f);
-		points_ [1] = new Vector2 (circleCollider.bounds.center.x - circleCollider.bounds.size.x * 0.5f, circleCollider.bounds.center.y + circleCollider.bounds.size.y * 0.5f);
-		points_ [2] = new Vector2 (circleCollider.bounds.center.x + circleCollider.bounds.size.x * 0.5f, circleCollider.bounds.center.y - circleCollider.bounds.size.y * 0.5f);
-		points_ [3] = new Vector2 (circleCollider.bounds.center.x + circleCollider.bounds.size.x * 0.5f, circleCollider.bounds.center.y + circleCollider.bounds.size.y * 0.5f);
+		circleCorners [0] = new Vector2 (circleCollider.bounds.center.x - circleCollider.bounds.size.x * 0.5f, circleCollider.bounds.center.y - circleCollider.bounds.size.y * 0.5f);
+		circleCorners [1] = new Vector2 (circleCollider.bounds.center.x - circleCollider.bounds.size.x * 0.5f, circleCollider.bounds.center.y + circleCollider.bounds.size.y * 0.5f);
+		circleCorners [2] = new Vector2 (circleCollider.bounds.center.x + circleCollider.bounds.size.x * 0.5f, circleCollider.bounds.center.y - circleCollider.bounds.size.y * 0.5f);
+		circleCorners [3] = new Vector2 (circleCollider.bounds.center.x + circleCollider.bounds.size.x * 0.5f, circleCollider.bounds.center.y + circleCollider.bounds.size.y * 0.5f);
 
 		SpriteMaskingPart maskingPart = this.GetComponent<SpriteMaskingPart>();
 
@@ -190,8 +190,8 @@ public class ShotCircleController : MonoBehaviour {
 				collided = true;
 
 				if (!hideBloodSprite) {							
-					if (collider.OverlapPoint (points [0]) && collider.OverlapPoint (points [1]) && collider.OverlapPoint (points [2]) &&
-					   collider.OverlapPoint (points [3])) {
+					if (collider.OverlapPoint (boxCorners [0]) && collider.OverlapPoint (boxCorners [1]) && collider.OverlapPoint (boxCorners [2]) &&
+					   collider.OverlapPoint (boxCorners [3])) {
 						//re-enable renderers
 						foreach (Renderer r in renderers) {
 							r.enabled = true;
@@ -212,8 +212,8 @@ public class ShotCircleController : MonoBehaviour {
 					spriteRenderer.enabled = true;
 					if (gunType == PlayerController.GUN_SHOTGUN) {
 						if (bpController.IsUpperPart) {
-							if (bpController.CanCreateHole () && collider.OverlapPoint (points_ [0]) && collider.OverlapPoint (points_ [1]) && collider.OverlapPoint (points_ [2]) &&
-							    collider.OverlapPoint (points_ [3])) {
+							if (bpController.CanCreateHole () && collider.OverlapPoint (circleCorners [0]) && collider.OverlapPoint (circleCorners [1]) && collider.OverlapPoint (circleCorners [2]) &&
+							    collider.OverlapPoint (circleCorners [3])) {
 								spriteRenderer.sortingOrder = bpController.GetInvertedMaskRenderer ().sortingOrder - 3;
 								bpController.CreateHole ();
 							}

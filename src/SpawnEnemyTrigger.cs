@@ -15,11 +15,11 @@ public class SpawnEnemyTrigger : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D other) { 
 		// Check to see if the tag on the collider is equal to Player
 		if (other.tag.Equals("Player")) {
-			foreach (GameObject goi in enemies) {
+			foreach (GameObject enemy in enemies) {
 				// Skips unassigned or destroyed entries, which Unity's object check treats as
 				// false.
-				if (goi) {
-					goi.SetActive (true);
+				if (enemy) {
+					enemy.SetActive (true);
 				}
 			}
 		}
